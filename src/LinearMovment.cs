@@ -30,7 +30,7 @@ public class LinearMovment : MonoBehaviour {
 		if(float.MinValue<diff.magnitude && diff.magnitude < float.MaxValue) {
 			transform.position+=diff;
 		}
-		// The new baseline is this object's position, not the target's.
-		before=transform.position;
+		// The new baseline is the target's position, so only its next movement is applied.
+		before=target.position;
 	}
 }
