@@ -1,5 +1,6 @@
 // A plain stand-in for the Unity engine (4.x), not the engine: its maths types, as far as the scripts use them.
 using System;
+using System.Linq;
 using N = System.Numerics;
 
 namespace UnityEngine {
@@ -16,7 +17,6 @@ namespace UnityEngine {
 			this.z=z;
 		}
 
-		public static Vector3 zero { get { return new Vector3(0f, 0f, 0f); } }
 		public static Vector3 up { get { return new Vector3(0f, 1f, 0f); } }
 		public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
 
@@ -34,7 +34,7 @@ namespace UnityEngine {
 		public Vector3 normalized {
 			get {
 				float m=magnitude;
-				return m>1e-5f ? this/m : zero;
+				return m>1e-5f ? this/m : new Vector3();
 			}
 		}
 
@@ -198,20 +198,15 @@ namespace UnityEngine {
 		public static float Pow(float f, float p) { return MathF.Pow(f, p); }
 		public static int Min(int a, int b) { return Math.Min(a, b); }
 
+		/// <summary>
+		/// 0 for no values.
+		/// </summary>
 		public static float Min(params float[] values) {
-			float m=values.Length>0 ? values[0] : 0f;
-			foreach(float v in values) {
-				m=Math.Min(m, v);
-			}
-			return m;
+			return values.Length>0 ? values.Min() : 0f;
 		}
 
 		public static float Max(params float[] values) {
-			float m=values.Length>0 ? values[0] : 0f;
-			foreach(float v in values) {
-				m=Math.Max(m, v);
-			}
-			return m;
+			return values.Length>0 ? values.Max() : 0f;
 		}
 	}
 

@@ -67,7 +67,7 @@ namespace UnityEngine {
 		/// <summary>
 		/// The touching pairs of the last step, each with whether it is a trigger contact.
 		/// </summary>
-		internal static readonly Dictionary<(Collider, Collider), bool> contacts=new Dictionary<(Collider, Collider), bool>();
+		internal static Dictionary<(Collider, Collider), bool> contacts=new Dictionary<(Collider, Collider), bool>();
 
 		static List<Collider> Colliders() {
 			return Host.Components(typeof(Collider)).Cast<Collider>().ToList();
@@ -129,10 +129,7 @@ namespace UnityEngine {
 					Contact(p.Key.Item1, p.Key.Item2, p.Value, "Exit");
 				}
 			}
-			contacts.Clear();
-			foreach(KeyValuePair<(Collider, Collider), bool> p in now) {
-				contacts.Add(p.Key, p.Value);
-			}
+			contacts=now;
 		}
 
 		static bool Overlap(Collider a, Collider b) {
