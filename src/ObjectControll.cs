@@ -32,7 +32,7 @@ public class ObjectControll : MonoBehaviour {
 	
 	public IEnumerator MoveRoutine(ControllCommand position) {
 		//移動命令が発行中だったら
-		if(moveProcessing) {
+		while(moveProcessing) {
 			yield return null;
 		}
 		//移動フラグを立てる。
@@ -56,7 +56,7 @@ public class ObjectControll : MonoBehaviour {
 	
 	public IEnumerator SpinRoutine(ControllCommand spin) {
 		//移動命令が発行中だったら
-		if(spinProcessing) {
+		while(spinProcessing) {
 			yield return null;
 		}
 		//移動フラグを立てる。
@@ -80,7 +80,7 @@ public class ObjectControll : MonoBehaviour {
 	
 	public IEnumerator ZoomRoutine(ControllCommand zoom) {
 		//移動命令が発行中だったら
-		if(zoomProcessing) {
+		while(zoomProcessing) {
 			yield return null;
 		}
 		//移動フラグを立てる。
@@ -90,7 +90,7 @@ public class ObjectControll : MonoBehaviour {
 		float start=Time.time;
 		Vector3 initialZoom=transform.localScale;
 		do {
-			// Uses the same one-frame wait and end snap as the move and spin routines.
+			// Uses the same wait for an earlier command and end snap as the move and spin routines.
 			transform.localScale=Vector3.Lerp(initialZoom, zoom.vector, (Time.time-start)/zoom.time);
 			yield return null;
 		}while(Time.time-start <= zoom.time);

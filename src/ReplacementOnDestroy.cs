@@ -9,10 +9,21 @@ public class ReplacementOnDestroy : MonoBehaviour {
 	/// </summary>
 	public GameObject next;
 	/// <summary>
+	/// アプリケーションが終了中か。
+	/// </summary>
+	private bool quitting;
+
+	void OnApplicationQuit() {
+		quitting=true;
+	}
+
+	/// <summary>
 	/// 破壊された時に置換する。
 	/// </summary>
 	public void OnDestroy() {
-		if(next==null) {
+		// What a level load or the quit destroys is not replaced, and only the owner replaces a
+		// networked object that is destroyed on every peer.
+		if(next==null||quitting||Application.isLoadingLevel||(networkView!=null&&!networkView.isMine)) {
 			return;
 		}
 		// 置き換える

@@ -86,6 +86,23 @@ public class ComponentTests : World {
 		Near(new Vector3(0f, 90f, 0f), controll.transform.eulerAngles);
 		Near(new Vector3(3f, 3f, 3f), controll.transform.localScale);
 		Assert.Equal(new[] { "OnMove", "OnSpin", "OnZoom", "OnMoved", "OnSpined", "OnZoomed" }, recorder.got);
+		// A second command waits until the first has finished.
+		float start=Time.time;
+		controll.Move(new ControllCommand(new Vector3(4f, 0f, 0f), 1f));
+		controll.Move(new ControllCommand(new Vector3(4f, 2f, 0f), 1f));
+		controll.Spin(new ControllCommand(new Vector3(0f, 0f, 0f), 1f));
+		controll.Spin(new ControllCommand(new Vector3(0f, 90f, 0f), 1f));
+		controll.Zoom(new ControllCommand(new Vector3(5f, 5f, 5f), 1f));
+		controll.Zoom(new ControllCommand(new Vector3(1f, 1f, 1f), 1f));
+		Frames(25);
+		Near(new Vector3(3f, 0f, 0f), controll.transform.position);
+		Near(new Vector3(0f, 45f, 0f), controll.transform.eulerAngles);
+		Near(new Vector3(4f, 4f, 4f), controll.transform.localScale);
+		RunUntil(() => !controll.moveProcessing&&!controll.spinProcessing&&!controll.zoomProcessing);
+		Assert.InRange(Time.time-start, 2f, 2.2f);
+		Near(new Vector3(4f, 2f, 0f), controll.transform.position);
+		Near(new Vector3(0f, 90f, 0f), controll.transform.eulerAngles);
+		Near(new Vector3(1f, 1f, 1f), controll.transform.localScale);
 	}
 
 	static LineRenderer Line(Vector3 position, Vector3 scale, bool useWorldSpace) {
@@ -199,12 +216,22 @@ public class ComponentTests : World {
 		ship.transform.localScale=new Vector3(2f, 2f, 2f);
 		Object.Destroy(ship.gameObject);
 		Object.Destroy(new GameObject("Empty").AddComponent<ReplacementOnDestroy>().gameObject);
+		ReplacementOnDestroy quitting=new GameObject("Quitting").AddComponent<ReplacementOnDestroy>();
+		quitting.next=ship.next;
+		quitting.SendMessage("OnApplicationQuit");
+		Object.Destroy(quitting.gameObject);
 		Frames(1);
 		Assert.Empty(Object.FindObjectsOfType(typeof(ReplacementOnDestroy)));
 		Transform wreck=((TimeLimiter)Assert.Single(Object.FindObjectsOfType(typeof(TimeLimiter)))).transform;
 		Near(ship.transform.position, wreck.position);
 		Near(ship.transform.eulerAngles, wreck.eulerAngles);
 		Near(ship.transform.localScale, wreck.localScale);
+		// What a level load destroys is not replaced in the new level.
+		new GameObject("Docked").AddComponent<ReplacementOnDestroy>().next=ship.next;
+		Host.levels["Next"]=() => { };
+		Application.LoadLevel("Next");
+		Frames(1);
+		Assert.Empty(Object.FindObjectsOfType(typeof(TimeLimiter)));
 	}
 
 	[Fact]

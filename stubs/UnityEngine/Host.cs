@@ -115,12 +115,12 @@ namespace UnityEngine {
 		/// </summary>
 		static void Load() {
 			string name=loading;
-			loading=null;
 			foreach(GameObject go in objects.ToArray()) {
 				if(!go.kept) {
 					Remove(go);
 				}
 			}
+			loading=null;
 			levels[name]();
 			Application.loadedLevelName=name;
 			foreach(GameObject go in objects.ToArray()) {

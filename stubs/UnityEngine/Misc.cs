@@ -146,6 +146,13 @@ namespace UnityEngine {
 		public static string loadedLevelName { get; internal set; }
 
 		/// <summary>
+		/// From LoadLevel until the old level's objects are gone.
+		/// </summary>
+		public static bool isLoadingLevel {
+			get { return Host.loading!=null; }
+		}
+
+		/// <summary>
 		/// The level is loaded at the end of the frame, by the builder that the host gave.
 		/// </summary>
 		public static void LoadLevel(string name) {
