@@ -31,13 +31,13 @@ public class RankingManager {
 		bool first = true;
 		// Walks down the ranks, putting the carried score where it beats the stored one and
 		// carrying the displaced score on down.
-		float vegetable = score;
+		float carried = score;
 		for (int i = 0; i < MAX_RANKINGS; i++) {
 			// Ranks never written read as 0, so a score of 0 or below never enters the list.
-			float vegetable2 = PlayerPrefs.GetFloat(string.Format (format, i));
-			if(vegetable2<vegetable) {
-				PlayerPrefs.SetFloat(string.Format (format, i), vegetable);
-				vegetable=vegetable2;
+			float stored = PlayerPrefs.GetFloat(string.Format (format, i));
+			if(stored<carried) {
+				PlayerPrefs.SetFloat(string.Format (format, i), carried);
+				carried=stored;
 				if(first) {
 					first=false;
 					// The new score's rank is the first place it displaced; if none, the result
