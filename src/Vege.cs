@@ -30,22 +30,22 @@ public class Vege {
 	/// 組み合わせ.
 	/// </summary>
 	/// <returns>The combination.</returns>
-	/// <param name="a">N.</param>
-	/// <param name="b">R.</param>
-	public static float Combination(float a,float b) {
+	/// <param name="n">N.</param>
+	/// <param name="r">R.</param>
+	public static float Combination(float n,float r) {
 		// Example: Combination(4,2) is 24 divided by 2 factorial and by 2 factorial, which gives
 		// 6.
-		return Permutation(a,b)/Fact (b);
+		return Permutation(n,r)/Fact (r);
 	}
 
 	/// <summary>
 	/// 順列.
 	/// </summary>
 	/// <returns>The permutation.</returns>
-	/// <param name="a">N.</param>
-	/// <param name="b">R.</param>
-	public static float Permutation(float a, float b) {
-		return Fact(a)/Fact(a-b);
+	/// <param name="n">N.</param>
+	/// <param name="r">R.</param>
+	public static float Permutation(float n, float r) {
+		return Fact(n)/Fact(n-r);
 	}
 
 	/// <summary>
