@@ -40,11 +40,11 @@ public class ObjectControll : MonoBehaviour {
 		//移動開始時に読んでほしいメソッド
 		SendMessage("OnMove", position, SendMessageOptions.DontRequireReceiver);
 		float start=Time.time;
-		Vector3 initialPositon=transform.position;
+		Vector3 initialPosition=transform.position;
 		do {
 			// Example: with time 2, one second in puts the object halfway between its start and
 			// the target.
-			transform.position=Vector3.Lerp(initialPositon, position.vector, (Time.time-start)/position.time);
+			transform.position=Vector3.Lerp(initialPosition, position.vector, (Time.time-start)/position.time);
 			yield return null;
 		}while(Time.time-start <= position.time);
 		// Snaps to the exact target, because the last interpolated frame may fall short of it.
