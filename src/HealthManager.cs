@@ -5,9 +5,6 @@ public class HealthManager : MonoBehaviour {
 	private int _health;
 	public int maxHealth;
 
-	public HealthManager() {
-	}
-
 	public bool isLive {
 		get {
 			return 0 < _health;
